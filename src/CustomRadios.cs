@@ -44,9 +44,7 @@ namespace CustomRadios
                 {
                     // Load Clip
                     string soundName = Path.GetFileNameWithoutExtension(files[i]);
-                    // Title case depends on the current culture, so the same file can get a
-                    // different radio name on another machine.
-                    soundName = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(soundName);
+                    soundName = CultureInfo.InvariantCulture.TextInfo.ToTitleCase(soundName);
                     soundName += " Radio";
                     byte[] bytes = File.ReadAllBytes(files[i]);
                     WAV wav = new WAV(bytes);
@@ -55,10 +53,8 @@ namespace CustomRadios
                         MelonLogger.Msg("Could not read " + files[i]);
                         continue;
                     }
-                    // The clip is created as mono with only the left channel, so stereo files play
-                    // one side only.
-                    var clip = AudioClip.Create(soundName, wav.SampleCount, 1, wav.Frequency, false);
-                    clip.SetData(wav.LeftChannel, 0);
+                    var clip = AudioClip.Create(soundName, wav.SampleCount, wav.ChannelCount, wav.Frequency, false);
+                    clip.SetData(wav.Samples, 0);
                     
                     // Add Clip
                     if (clip != null)
