@@ -1,18 +1,14 @@
-// Stand-ins for what can't be had here: the MelonLoader mod loader, UnhollowerBaseLib (the bridge to
-// Il2Cpp objects), the Unity engine and the game's own classes (plain, nothing is drawn or played),
-// and ModThatIsNotMod, the modding library (a small working replacement).
+// Stand-ins for MelonLoader, the Il2Cpp bridge, Unity and the game (plain: nothing is drawn or
+// played), and a small working ModThatIsNotMod (the modding library).
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using MelonLoader;
 using StressLevelZero.Data;
-using StressLevelZero.Pool;
 using UnhollowerBaseLib;
 using UnityEngine;
 
 namespace MelonLoader
 {
-    public abstract class MelonMod
+    public class MelonMod
     {
         public virtual void OnApplicationStart() { }
 
@@ -27,7 +23,7 @@ namespace MelonLoader
     public static class MelonUtils
     {
         // The game folder's UserData
-        public static string UserDataDirectory = Path.GetFullPath("UserData");
+        public static string UserDataDirectory = "UserData";
     }
 }
 
@@ -50,26 +46,19 @@ namespace UnityEngine
     {
         public string name;
 
-        // A copy of the original; a GameObject gets copies of its components
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            var copy = (T)original.MemberwiseClone();
-            if (copy is GameObject gameObject)
-                gameObject.components = gameObject.components.ConvertAll(Instantiate<Component>);
-            return copy;
-        }
+        public static T Instantiate<T>(T original) where T : Object => (T)original.MemberwiseClone();
     }
 
     public class Component : Object { }
 
     public class GameObject : Object
     {
-        internal List<Component> components = new List<Component>();
+        List<Component> components = [];
 
-        // The placeholder prefab has no components, so a missing one is added
+        // Adds one where the prefab has none
         public T GetComponentInChildren<T>() where T : Component, new()
         {
-            var component = components.OfType<T>().FirstOrDefault();
+            var component = (T)components.Find(c => c is T);
             if (component == null)
                 components.Add(component = new T());
             return component;
@@ -80,7 +69,7 @@ namespace UnityEngine
     {
         public static AssetBundle LoadFromFile(string path) => File.Exists(path) ? new AssetBundle() : null;
 
-        // The bundle is a placeholder: each asset is an empty GameObject
+        // Each asset is a new empty GameObject
         public Object LoadAsset(string name) => new GameObject { name = name };
     }
 
@@ -127,23 +116,23 @@ namespace ModThatIsNotMod
     {
         public static bool LoadFromUserData(string path, out AssetBundle bundle)
         {
-            bundle = AssetBundle.LoadFromFile(Path.Combine(MelonUtils.UserDataDirectory, path));
+            bundle = AssetBundle.LoadFromFile(Path.Combine(MelonLoader.MelonUtils.UserDataDirectory, path));
             return bundle != null;
         }
     }
 
     public static class CustomItems
     {
-        public static SpawnableObject CreateSpawnableObject(GameObject prefab, string title, CategoryFilters category, PoolMode poolMode, int poolSize, bool hidden, bool active) =>
+        public static SpawnableObject CreateSpawnableObject(GameObject prefab, string title, CategoryFilters category, StressLevelZero.Pool.PoolMode mode, int size, bool hidden, bool active) =>
             new SpawnableObject { prefab = prefab, title = title };
 
-        // Shaders are the renderer's: nothing to fix
+        // Shaders are the renderer's
         public static void FixObjectShaders(GameObject gameObject) { }
     }
 
     public static class SpawnMenu
     {
-        public static List<SpawnableObject> items = new List<SpawnableObject>();
+        public static List<SpawnableObject> items = [];
 
         public static void AddItem(SpawnableObject item) => items.Add(item);
     }

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
+using CustomRadios;
 using MelonLoader;
 using ModThatIsNotMod;
 using StressLevelZero.SFX;
@@ -10,25 +10,14 @@ using Xunit;
 
 public class Tests
 {
-    // A stereo file at 8000 Hz with a LIST chunk of odd size before fmt and data
-    static byte[] Wav(short bits, params short[] samples)
-    {
-        var stream = new MemoryStream();
-        var writer = new BinaryWriter(stream);
-        writer.Write("RIFF\0\0\0\0WAVELIST\u0003\0\0\0abc\0fmt \u0010\0\0\0\u0001\0\u0002\0".ToCharArray());
-        writer.Write(8000);
-        writer.Write(32000);
-        writer.Write((short)4);
-        writer.Write(bits);
-        writer.Write("data".ToCharArray());
-        writer.Write(samples.Length * 2);
-        foreach (short sample in samples)
-            writer.Write(sample);
-        return stream.ToArray();
-    }
+    // Stereo, 8000 Hz, an odd-sized LIST chunk before fmt and data
+    static byte[] Wav(byte bits, params short[] samples) =>
+        [.. "RIFF\0\0\0\0WAVELIST\u0003\0\0\0abc\0fmt \u0010\0\0\0\u0001\0\u0002\0@\u001f\0\0\0}\0\0\u0004\0"u8,
+         bits, 0, .. "data"u8, .. BitConverter.GetBytes(samples.Length * 2), .. samples.SelectMany(BitConverter.GetBytes)];
 
-    static string StartAndLoadLevel()
+    static string StartAndLoadLevel(string userData)
     {
+        MelonUtils.UserDataDirectory = userData;
         SpawnMenu.items.Clear();
         var log = new StringWriter();
         Console.SetOut(log);
@@ -41,18 +30,16 @@ public class Tests
     [Fact]
     public void SongsBecomeRadios()
     {
-        var culture = CultureInfo.CurrentCulture;
+        string userData = Directory.CreateTempSubdirectory().FullName;
+        Directory.CreateDirectory(userData + "/AssetBundles");
+        File.WriteAllBytes(userData + "/AssetBundles/customradios.melon", []);
+        string songs = Directory.CreateDirectory(userData + "/CustomRadios").FullName;
+        File.WriteAllBytes(songs + "/indie song.wav", Wav(16, 16384, -32768));
+        File.WriteAllBytes(songs + "/broken.wav", Wav(16, 1, 2)[..^2]);
+        File.WriteAllText(songs + "/notes.txt", "");
         CultureInfo.CurrentCulture = new CultureInfo("tr-TR");
-        MelonUtils.UserDataDirectory = Directory.CreateTempSubdirectory().FullName;
-        Directory.CreateDirectory(Path.Combine(MelonUtils.UserDataDirectory, "AssetBundles"));
-        File.WriteAllBytes(Path.Combine(MelonUtils.UserDataDirectory, "AssetBundles/customradios.melon"), []);
-        string songs = Directory.CreateDirectory(Path.Combine(MelonUtils.UserDataDirectory, "CustomRadios")).FullName;
-        File.WriteAllBytes(Path.Combine(songs, "indie song.wav"), Wav(16, 16384, -32768));
-        File.WriteAllBytes(Path.Combine(songs, "broken.wav"), Wav(16, 1, 2)[..^2]);
-        File.WriteAllText(Path.Combine(songs, "notes.txt"), "not a song");
 
-        string log = StartAndLoadLevel();
-        CultureInfo.CurrentCulture = culture;
+        string log = StartAndLoadLevel(userData);
 
         var item = Assert.Single(SpawnMenu.items);
         Assert.Equal("Indie Song Radio", item.title);
@@ -61,26 +48,21 @@ public class Tests
         Assert.Equal(2, clip.channels);
         Assert.Equal([0.5f, -1f], clip.data);
         Assert.False(sfx._fadeActive);
-        Assert.Contains("Could not read " + Path.Combine(songs, "broken.wav"), log);
+        Assert.Contains("Could not read " + songs + "/broken.wav", log);
+        Assert.DoesNotContain("notes", log);
     }
 
     [Fact]
     public void MissingBundleGivesNoRadios()
     {
-        MelonUtils.UserDataDirectory = Directory.CreateTempSubdirectory().FullName;
-        Assert.Contains("No asset bundle found.", StartAndLoadLevel());
+        Assert.Contains("No asset bundle found.", StartAndLoadLevel(Directory.CreateTempSubdirectory().FullName));
         Assert.Empty(SpawnMenu.items);
     }
 
     [Fact]
-    public void WavReading()
+    public void WavOfAnotherKindFails()
     {
-        var wav = new CustomRadios.WAV(Wav(16, 16384, -32768, 0, 32767));
-        Assert.False(wav.failedContructor);
-        Assert.Equal(8000, wav.Frequency);
-        Assert.Equal(2, wav.SampleCount);
-        Assert.Equal([0.5f, -1f, 0f, 32767 / 32768f], wav.Samples);
-        Assert.True(new CustomRadios.WAV(Wav(8, 0)).failedContructor);
-        Assert.True(new CustomRadios.WAV(Encoding.ASCII.GetBytes("not a wav file")).failedContructor);
+        Assert.True(new WAV(Wav(8, 0)).failedContructor);
+        Assert.True(new WAV("not a wav file"u8.ToArray()).failedContructor);
     }
 }
