@@ -37,7 +37,7 @@ namespace CustomRadios
                 // yet.
                 for (int i = files.Count - 1; i >= 0; i--)
                     // Only wav files
-                    if (!files[i].Contains(".wav"))
+                    if (!files[i].ToLowerInvariant().Contains(".wav"))
                         files.RemoveAt(i);
                 
                 for (int i = 0; i < files.Count; i++)

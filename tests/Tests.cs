@@ -34,7 +34,7 @@ public class Tests
         Directory.CreateDirectory(userData + "/AssetBundles");
         File.WriteAllBytes(userData + "/AssetBundles/customradios.melon", []);
         string songs = Directory.CreateDirectory(userData + "/CustomRadios").FullName;
-        File.WriteAllBytes(songs + "/indie song.wav", Wav(16, 16384, -32768));
+        File.WriteAllBytes(songs + "/indie song.WAV", Wav(16, 16384, -32768));
         File.WriteAllBytes(songs + "/broken.wav", Wav(16, 1, 2)[..^2]);
         File.WriteAllText(songs + "/notes.txt", "");
         CultureInfo.CurrentCulture = new CultureInfo("tr-TR");
